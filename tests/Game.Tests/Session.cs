@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as the Player does, with PlayerPrefs in a temporary file, and runs typed
+// commands, returning what they print.
+public sealed class Session : IDisposable
+{
+	readonly StringWriter output = new StringWriter();
+	readonly TextWriter console = Console.Out;
+	public readonly string prefs;
+
+	public Session(string prefsFile = null)
+	{
+		prefs = prefsFile ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+		Environment.SetEnvironmentVariable("PLAYERPREFS", prefs);
+		Console.SetOut(output);
+		Player.Start();
+	}
+
+	public string Output { get { return output.ToString(); } }
+
+	public string Run(params string[] commands)
+	{
+		int start = output.GetStringBuilder().Length;
+		foreach (string command in commands) Player.Do(command);
+		return output.ToString().Substring(start);
+	}
+
+	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+
+	public static GlobalSettings Settings { get { return Find<GlobalSettings>("System"); } }
+
+	public void Dispose() { Console.SetOut(console); }
+}
