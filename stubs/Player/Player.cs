@@ -53,9 +53,10 @@ public static class Player
 				Hold(Key(words[1]), Number(words[2]));
 				break;
 			case "axis":
-				Input.axes[words[1]] = Number(words[2]);
-				Run(Number(words[3]));
-				Input.axes.Remove(words[1]);
+				string axis = string.Join(" ", words, 1, words.Length - 3);
+				Input.axes[axis] = Number(words[words.Length - 2]);
+				Run(Number(words[words.Length - 1]));
+				Input.axes.Remove(axis);
 				break;
 			case "send":
 				GameObject receiver = GameObject.Find(words[1]);

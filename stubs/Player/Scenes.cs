@@ -62,15 +62,16 @@ public static class Scenes
 		return cam.transform;
 	}
 
-	// A GUI element placed by Gui3dScript: size in pixels, offsets from the screen centre.
-	static GameObject Gui(Transform cam, string name, string tag, int width, int height, int x, int y, string text, bool shown, int z = 0)
+	// A GUI element placed by Gui3dScript: size in pixels, offsets in pixels from its alignment.
+	static GameObject Gui(Transform cam, string name, string tag, int width, int height, int x, int y, string text, bool shown, int z = 0,
+		Gui3dScript.xAlignmentOptions xAlignment = Gui3dScript.xAlignmentOptions.Center, Gui3dScript.yAlignmentOptions yAlignment = Gui3dScript.yAlignmentOptions.Center)
 	{
 		GameObject go = Obj(name, 0, 0, 0, cam);
 		go.tag = tag;
 		Gui3dScript gui = go.AddComponent<Gui3dScript>();
 		gui.guiElementTexture = new Texture(width, height);
-		gui.xAlignment = Gui3dScript.xAlignmentOptions.Center;
-		gui.yAlignment = Gui3dScript.yAlignmentOptions.Center;
+		gui.xAlignment = xAlignment;
+		gui.yAlignment = yAlignment;
 		gui.x = x;
 		gui.y = y;
 		gui.z = z;
@@ -199,14 +200,16 @@ public static class Scenes
 		Gui(cam, "BackButton", "StartStuff", 240, 60, -200, -180, "Back", true);
 		Gui(cam, "StartGameButton", "StartStuff", 240, 60, 200, -180, "Start Game", true);
 
-		Gui(cam, "HeartLabel", "GameGui", 100, 60, -420, 260, "3", false);
-		Gui(cam, "CoinLabel", "GameGui", 160, 60, 380, 260, "0", false);
-		Gui(cam, "PotionGreenLabelText", "GameGui", 80, 60, -420, -260, "0", false);
-		Gui(cam, "PotionBlueLabelText", "GameGui", 80, 60, -330, -260, "0", false);
-		Gui(cam, "PotionRedLabelText", "GameGui", 80, 60, -240, -260, "0", false);
-		Gui(cam, "GreenPotionIcon", "greenPotion", 60, 60, -420, -190, "", false);
-		Gui(cam, "BluePotionIcon", "bluePotion", 60, 60, -420, -190, "", false);
-		Gui(cam, "RedPotionIcon", "redPotion", 60, 60, -420, -190, "", false);
+		Gui3dScript.xAlignmentOptions left = Gui3dScript.xAlignmentOptions.Left, right = Gui3dScript.xAlignmentOptions.Right;
+		Gui3dScript.yAlignmentOptions top = Gui3dScript.yAlignmentOptions.Top, bottom = Gui3dScript.yAlignmentOptions.Bottom;
+		Gui(cam, "HeartLabel", "GameGui", 100, 60, 10, -10, "3", false, 0, left, top);
+		Gui(cam, "CoinLabel", "GameGui", 160, 60, -10, -10, "0", false, 0, right, top);
+		Gui(cam, "PotionGreenLabelText", "GameGui", 80, 60, 10, 10, "0", false, 0, left, bottom);
+		Gui(cam, "PotionBlueLabelText", "GameGui", 80, 60, 100, 10, "0", false, 0, left, bottom);
+		Gui(cam, "PotionRedLabelText", "GameGui", 80, 60, 190, 10, "0", false, 0, left, bottom);
+		Gui(cam, "GreenPotionIcon", "greenPotion", 60, 60, 20, 80, "", false, 0, left, bottom);
+		Gui(cam, "BluePotionIcon", "bluePotion", 60, 60, 20, 80, "", false, 0, left, bottom);
+		Gui(cam, "RedPotionIcon", "redPotion", 60, 60, 20, 80, "", false, 0, left, bottom);
 		Gui(cam, "GameOverFrame", "GameOverFrame", 600, 200, 0, 100, "", false, 5);
 		Gui(cam, "RetryLevelButton", "EndStuff", 200, 60, -220, -100, "Retry", false);
 		Gui(cam, "ExitButton", "EndStuff", 200, 60, 0, -100, "Exit", false);

@@ -30,6 +30,14 @@ public sealed class Session : IDisposable
 		return output.ToString().Substring(start);
 	}
 
+	// Past the loading screen and the intro, into the menu.
+	public string ToMenu() { return Run("wait 3.1", "click 1 1", "wait 0.6"); }
+
+	// The Level button clicks that open the level select from the menu.
+	public string ToLevelSelect() { return ToMenu() + Run("click StartButton", "wait 0.4"); }
+
+	public static void Prefs(string file, string lines) { File.WriteAllText(file, lines.Replace(' ', '\n')); }
+
 	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
 	public static GlobalSettings Settings { get { return Find<GlobalSettings>("System"); } }
