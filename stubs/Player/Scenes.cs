@@ -183,7 +183,7 @@ public static class Scenes
 		game.AddComponent<GameController>();
 		EnemyController enemies = game.AddComponent<EnemyController>();
 		enemies.enemysPool = new[] { Enemy("Goblin", 3, 5), Enemy("Skeleton", 3, 5), Enemy("Knight", 3.5f, 5), Enemy("Golem", 4, 6) };
-		enemies.stepTime = 3f;
+		enemies.stepTime = 8f;
 		Sound(game, "partyEnd");
 
 		Transform cam = GuiCamera(true);

@@ -4,13 +4,6 @@ using Xunit;
 
 public class MenuTests
 {
-	static string Prefs(string lines)
-	{
-		string file = Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid() + ".txt");
-		Session.Prefs(file, lines);
-		return file;
-	}
-
 	[Fact]
 	public void MainMenuButtonsOpenTheirGroupsXClosesThemAndTheLinksOpenTheirPages()
 	{
@@ -56,7 +49,7 @@ public class MenuTests
 	[Fact]
 	public void DiamondsShowTheBestHeartsOfThePagesLevels()
 	{
-		using (Session game = new Session(Prefs("Level1=1 Level6=3 Level7=2")))
+		using (Session game = new Session(Session.NewPrefs("Level1=1 Level6=3 Level7=2")))
 		{
 			string first = game.ToLevelSelect() + game.Run("show");
 			Assert.Contains("gui diamond1\n", first);
@@ -73,7 +66,7 @@ public class MenuTests
 	[Fact]
 	public void ALevelOpensWithADiamondOnTheOneBeforeAndALockedOneIsRefused()
 	{
-		using (Session game = new Session(Prefs("Level9=1")))
+		using (Session game = new Session(Session.NewPrefs("Level9=1")))
 		{
 			game.ToLevelSelect();
 			game.Run("click ArrowRightButton", "wait 0.4");
@@ -88,7 +81,7 @@ public class MenuTests
 	[Fact]
 	public void TheFirstEntryOfAGuestLevelGoesToTheGuestIntroAndLaterOnesToTheGame()
 	{
-		using (Session game = new Session(Prefs("Level3=1")))
+		using (Session game = new Session(Session.NewPrefs("Level3=1")))
 		{
 			game.ToLevelSelect();
 			Assert.Contains("scene GuestScene", game.Run("click LevelButton4", "wait 0.2"));
@@ -101,7 +94,7 @@ public class MenuTests
 	[Fact]
 	public void SettingsToggleTheMusicSilenceAndSaveTheSoundAndActAsARadioGroup()
 	{
-		using (Session game = new Session(Prefs("MusicOn=0")))
+		using (Session game = new Session(Session.NewPrefs("MusicOn=0")))
 		{
 			string menu = game.ToMenu() + game.Run("click SettingsButton", "wait 0.4", "show");
 			Assert.DoesNotContain("sound menuMusic", menu);

@@ -36,7 +36,23 @@ public sealed class Session : IDisposable
 	// The Level button clicks that open the level select from the menu.
 	public string ToLevelSelect() { return ToMenu() + Run("click StartButton", "wait 0.4"); }
 
-	public static void Prefs(string file, string lines) { File.WriteAllText(file, lines.Replace(' ', '\n')); }
+	// From the menu into a level, as a player does: its page, its button, OK on the guest intro.
+	public string ToLevel(int level)
+	{
+		string output = ToLevelSelect();
+		for (int page = 0; page < (level - 1) / 6; page++) output += Run("click ArrowRightButton", "wait 0.4");
+		output += Run("click LevelButton" + level, "wait 0.3");
+		if (Application.loadedLevelName == "GuestScene") output += Run("wait 11", "click OkButton", "wait 0.3");
+		return output;
+	}
+
+	// A temporary PlayerPrefs file holding the given "Key=value" words.
+	public static string NewPrefs(string lines)
+	{
+		string file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+		File.WriteAllText(file, lines.Replace(' ', '\n'));
+		return file;
+	}
 
 	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
