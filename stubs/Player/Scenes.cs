@@ -24,6 +24,7 @@ public static class Scenes
 		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.parent = parent;
 		go.transform.localPosition = new Vector3(x, y, z);
+		go.transform.localScale = Vector3.one;
 		return go;
 	}
 
