@@ -299,7 +299,7 @@ public class Gui3dControllerScript : MonoBehaviour {
 					}
 				}
 				// Levels
-				if(hit.transform.name.Contains("LevelButton") && hit.transform.name != "NextLevelButton" && !inTransition) {
+				if(hit.transform.name.Contains("LevelButton") && hit.transform.name != "NextLevelButton" && hit.transform.name != "RetryLevelButton" && !inTransition) {
 					bool allIsWell = false;
 					string subString = hit.transform.name;
 					// The level number comes from the last two characters of the name. Levels 1 to

@@ -87,7 +87,9 @@ public class PlayTests
 			Assert.DoesNotContain("gui NextLevelButton", party);
 			Assert.All(new[] { "Guest01", "Guest02", "Guest03" }, seat => Assert.True(Session.Find<Guest>(seat).taken));
 			Assert.Equal(2, enemies.Count(e => !e.gameObject.activeSelf));
-			Assert.Contains("scene GameScene", game.Run("click RetryLevelButton", "wait 0.2"));
+			string retry = game.Run("click RetryLevelButton", "wait 0.2");
+			Assert.Contains("scene GameScene", retry);
+			Assert.DoesNotContain("sound refused", retry);
 			Assert.Equal(24, Session.Settings.GetCurrentLevel());
 		}
 	}
