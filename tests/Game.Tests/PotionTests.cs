@@ -20,12 +20,14 @@ public class PotionTests
 			Assert.DoesNotContain(game0.Cast<Transform>(), p => p.name.EndsWith("Potion"));
 			game.Run("wait 1.1");
 			Potion potion = game0.gameObject.GetComponentsInChildren<Potion>().First(p => p.renderer.enabled);
+			Potion[] dropped = game0.gameObject.GetComponentsInChildren<Potion>().Where(p => p.name == potion.name && p.renderer.enabled).ToArray();
 			string label = potion.name == "BluePotion" ? "PotionBlueLabelText" : "PotionRedLabelText";
 			Assert.Equal("0", Text(label));
 			GameObject.Find("Ball").transform.position = potion.transform.position;
 			Assert.Contains("sound potionPickUp", game.Run("wait 0.1"));
-			Assert.Equal("1", Text(label));
 			Assert.False(potion.renderer.enabled);
+			// The ball, not yet launched, goes back over the paddle and may cross another potion.
+			Assert.Equal(dropped.Count(p => !p.renderer.enabled).ToString(), Text(label));
 			game.Run("wait 1");
 			Assert.False(potion.gameObject.activeSelf);
 		}
@@ -70,6 +72,7 @@ public class PotionTests
 
 			game.Run("click 480 300", "wait 0.2", "rightclick", "wait 0.4", "rightclick", "wait 0.4", "rightclick", "wait 0.4");
 			Assert.Equal(0, Session.Find<GameController>("Game").GetActivePotion());
+			settings.SetGreenPotion(0);
 			Assert.DoesNotContain("sound spellCast", game.Run("click 480 300", "wait 0.2"));
 		}
 	}
