@@ -92,7 +92,6 @@ namespace UnityEngine
 	public class WWW
 	{
 		public readonly string text = "", error;
-		public bool isDone { get { return true; } }
 
 		public WWW(string url)
 		{

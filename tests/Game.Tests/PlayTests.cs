@@ -4,17 +4,13 @@ using Xunit;
 
 public class PlayTests
 {
-	static Enemy[] Enemies() { return GameObject.Find("Enemys").GetComponentsInChildren<Enemy>(); }
-
-	static string Text(string name) { return GameObject.Find(name).GetComponentsInChildren<TextMesh>()[0].text; }
-
 	[Fact]
 	public void StartGameSpawnsTheLayoutMarchesBouncesHitsAndPaysGold()
 	{
 		using (Session game = new Session(Session.NewPrefs("Level23=1")))
 		{
 			game.ToLevel(24);
-			Enemy[] enemies = Enemies();
+			Enemy[] enemies = Session.Enemies();
 			Assert.Equal(new[] { "Goblin(Clone)", "Goblin(Clone)", "Skeleton(Clone)", "Knight(Clone)", "Golem(Clone)" }, enemies.Select(e => e.name));
 			Assert.Equal(new[] { -10f, -5f, 0f, 5f, 10f }, enemies.Select(e => e.transform.position.x));
 			Assert.All(enemies, e => Assert.Equal(20f, e.transform.position.z));
@@ -44,7 +40,7 @@ public class PlayTests
 			string hits = game.Run("wait 6");
 			Assert.Equal(3, hits.Split("sound skeletonSound").Length - 1);
 			Assert.True(enemies[2].GetHealth() <= 0);
-			Assert.Equal("100", Text("CoinLabel"));
+			Assert.Equal("100", Session.Text("CoinLabel"));
 			game.Run("wait 4");
 			Assert.False(enemies[2].gameObject.activeSelf);
 			Assert.Equal(16f, enemies[0].transform.position.z);
@@ -61,7 +57,7 @@ public class PlayTests
 			Ball ball = Session.Find<Ball>("Ball");
 			string lost = game.Run("wait 2");
 			Assert.Contains("sound ballExplode", lost);
-			Assert.Equal("2", Text("HeartLabel"));
+			Assert.Equal("2", Session.Text("HeartLabel"));
 			Assert.False(ball.started);
 			game.Run("wait 2.5");
 			Assert.Equal(-17f, ball.transform.position.z);
@@ -76,11 +72,11 @@ public class PlayTests
 		using (Session game = new Session(Session.NewPrefs("Level23=1")))
 		{
 			game.ToLevel(24);
-			Enemy[] enemies = Enemies();
+			Enemy[] enemies = Session.Enemies();
 			string party = game.Run("click StartGameButton", "wait 64", "show");
 			Assert.All(enemies, e => Assert.True(e.transform.position.z <= -8 || !e.gameObject.activeSelf));
 			Assert.Equal(1, party.Split("sound partyEnd").Length - 1);
-			Assert.Equal("0", Text("HeartLabel"));
+			Assert.Equal("0", Session.Text("HeartLabel"));
 			Assert.Contains("gui GameOverFrame: Party Crashed", party);
 			Assert.Contains("gui RetryLevelButton: Retry", party);
 			Assert.Contains("gui ExitButton: Exit", party);

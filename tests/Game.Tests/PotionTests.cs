@@ -4,10 +4,6 @@ using Xunit;
 
 public class PotionTests
 {
-	static string Text(string name) { return GameObject.Find(name).GetComponentsInChildren<TextMesh>()[0].text; }
-
-	static Enemy[] Enemies() { return GameObject.Find("Enemys").GetComponentsInChildren<Enemy>(); }
-
 	[Fact]
 	public void AKilledEnemyMayDropAPotionThatTheBallPicksUpAndItsLabelCounts()
 	{
@@ -15,19 +11,19 @@ public class PotionTests
 		{
 			game.ToLevel(23);
 			game.Run("click StartGameButton", "wait 0.4");
-			foreach (Enemy golem in Enemies().Take(50)) golem.SetDamage(10);
+			foreach (Enemy golem in Session.Enemies().Take(50)) golem.SetDamage(10);
 			Transform game0 = GameObject.Find("Game").transform;
 			Assert.DoesNotContain(game0.Cast<Transform>(), p => p.name.EndsWith("Potion"));
 			game.Run("wait 1.1");
 			Potion potion = game0.gameObject.GetComponentsInChildren<Potion>().First(p => p.renderer.enabled);
 			Potion[] dropped = game0.gameObject.GetComponentsInChildren<Potion>().Where(p => p.name == potion.name && p.renderer.enabled).ToArray();
 			string label = potion.name == "BluePotion" ? "PotionBlueLabelText" : "PotionRedLabelText";
-			Assert.Equal("0", Text(label));
+			Assert.Equal("0", Session.Text(label));
 			GameObject.Find("Ball").transform.position = potion.transform.position;
 			Assert.Contains("sound potionPickUp", game.Run("wait 0.1"));
 			Assert.False(potion.renderer.enabled);
 			// The ball, not yet launched, goes back over the paddle and may cross another potion.
-			Assert.Equal(dropped.Count(p => !p.renderer.enabled).ToString(), Text(label));
+			Assert.Equal(dropped.Count(p => !p.renderer.enabled).ToString(), Session.Text(label));
 			game.Run("wait 1");
 			Assert.False(potion.gameObject.activeSelf);
 		}
@@ -44,7 +40,7 @@ public class PotionTests
 			settings.SetGreenPotion(1);
 			settings.SetBluePotion(1);
 			settings.SetRedPotion(1);
-			Enemy[] enemies = Enemies();
+			Enemy[] enemies = Session.Enemies();
 			Ball ball = Session.Find<Ball>("Ball");
 			game.Run("click 480 300", "wait 0.1");
 

@@ -56,6 +56,11 @@ public sealed class Session : IDisposable
 
 	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
+	// The text that a GUI element shows.
+	public static string Text(string name) { return GameObject.Find(name).GetComponentsInChildren<TextMesh>()[0].text; }
+
+	public static Enemy[] Enemies() { return GameObject.Find("Enemys").GetComponentsInChildren<Enemy>(); }
+
 	public static GlobalSettings Settings { get { return Find<GlobalSettings>("System"); } }
 
 	public void Dispose() { Console.SetOut(console); }

@@ -20,7 +20,7 @@ public class ShopTests
 			Assert.Contains("gui SpeedUp1Label: X", bought);
 			Assert.Contains("gui SpeedCostLabel: 10000", bought);
 			Assert.Contains("gui GoldLabel: Gold: 55000", bought);
-			Assert.Equal("55000", GameObject.Find("CoinLabel").GetComponentsInChildren<TextMesh>()[0].text);
+			Assert.Equal("55000", Session.Text("CoinLabel"));
 			Assert.Equal(20f, paddle.GetSpeed());
 			Assert.Contains("SpeedUpgrade=1", File.ReadAllText(game.prefs));
 

@@ -5,17 +5,13 @@ using Xunit;
 
 public class TorchAndEndTests
 {
-	static Enemy[] Enemies() { return GameObject.Find("Enemys").GetComponentsInChildren<Enemy>(); }
-
-	static string Text(string name) { return GameObject.Find(name).GetComponentsInChildren<TextMesh>()[0].text; }
-
 	[Fact]
 	public void AGoblinsTorchTouchedLowSetsTheBallOnFireForTenSeconds()
 	{
 		using (Session game = new Session(Session.NewPrefs("Level23=1")))
 		{
 			game.ToLevel(24);
-			Enemy[] enemies = Enemies();
+			Enemy[] enemies = Session.Enemies();
 			Ball ball = Session.Find<Ball>("Ball");
 			game.Run("click StartGameButton", "wait 0.4", "axis Horizontal -1 0.4333", "wait 2");
 			Assert.Equal(-6.5f, GameObject.Find("TreeTrunkPaddle").transform.position.x, 1);
@@ -35,7 +31,7 @@ public class TorchAndEndTests
 	static string KillAll(Session game)
 	{
 		int start = game.Output.Length;
-		foreach (Enemy enemy in Enemies()) enemy.SetDamage(10);
+		foreach (Enemy enemy in Session.Enemies()) enemy.SetDamage(10);
 		game.Run("wait 0.5", "show");
 		return game.Output.Substring(start);
 	}
@@ -90,9 +86,9 @@ public class TorchAndEndTests
 			game.Run("click StartGameButton", "wait 0.4");
 			GlobalSettings settings = Session.Settings;
 			game.Run("key Q");
-			Assert.Equal("2", Text("HeartLabel"));
+			Assert.Equal("2", Session.Text("HeartLabel"));
 			game.Run("key W", "key E");
-			Assert.Equal("20", Text("CoinLabel"));
+			Assert.Equal("20", Session.Text("CoinLabel"));
 			game.Run("key E");
 			Assert.Equal(20, settings.GetGold());
 			settings.SetGreenPotion(1);
