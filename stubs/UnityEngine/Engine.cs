@@ -80,8 +80,7 @@ namespace UnityEngine
 				foreach (MonoBehaviour b in waiting)
 				{
 					b.started = true;
-					object result = Send(b, "Start", null);
-					if (result is IEnumerator routine) StartRoutine(b, routine, null);
+					Send(b, "Start", null);
 				}
 			while (fixedSteps < frames * 5 / 6)
 			{
@@ -158,12 +157,12 @@ namespace UnityEngine
 		}
 
 		// Sends a message by name, as Unity does; an exception is printed and the frame goes on.
-		internal static object Send(MonoBehaviour b, string name, object value)
+		internal static void Send(MonoBehaviour b, string name, object value)
 		{
 			MethodInfo m = Method(b.GetType(), name);
-			if (m == null) return null;
-			try { return m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value }); }
-			catch (TargetInvocationException e) { Report(b, name, e.InnerException); return null; }
+			if (m == null) return;
+			try { m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value }); }
+			catch (TargetInvocationException e) { Report(b, name, e.InnerException); }
 		}
 
 		static void Report(MonoBehaviour b, string name, Exception e)

@@ -17,19 +17,18 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
+			GameObject source = (GameObject)original;
 			GameObject copy = Engine.Copy(source, null);
 			copy.name = source.name + "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			Engine.AwakeTree(copy);
-			return original is GameObject ? copy : copy.GetComponent(original.GetType());
+			return copy;
 		}
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject go = target as GameObject ?? ((Component)target).gameObject;
-			Engine.kept.Add(go.transform.root.gameObject);
+			Engine.kept.Add(((Component)target).transform.root.gameObject);
 		}
 	}
 
