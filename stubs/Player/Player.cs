@@ -1,5 +1,5 @@
 // The start, standing in for Unity's player: it builds StartScene, then runs frames of 1/60 s and
-// does the player's part from typed commands, one a line (shared/HOST.md lists them).
+// does the player's part from typed commands, one a line (the README lists them).
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -52,6 +52,12 @@ public static class Player
 			case "hold":
 				Hold(Key(words[1]), Number(words[2]));
 				break;
+			case "press":
+				Press(Key(words[1]));
+				break;
+			case "release":
+				Input.keysHeld.Remove(Key(words[1]));
+				break;
 			case "axis":
 				string axis = string.Join(" ", words, 1, words.Length - 3);
 				Input.axes[axis] = Number(words[words.Length - 2]);
@@ -89,10 +95,16 @@ public static class Player
 		Engine.Frame();
 	}
 
-	static void Hold(KeyCode key, float seconds)
+	// Key down on the next frame, held until released.
+	static void Press(KeyCode key)
 	{
 		Input.keysDown.Add(key);
 		Input.keysHeld.Add(key);
+	}
+
+	static void Hold(KeyCode key, float seconds)
+	{
+		Press(key);
 		Run(Math.Max(seconds, 1f / 60f));
 		Input.keysHeld.Remove(key);
 	}

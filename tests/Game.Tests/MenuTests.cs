@@ -179,14 +179,12 @@ public class MenuTests
 			Assert.Equal(start.y + 4f, fly.position.y, 1);
 			game.Run("hold E 1");
 			Assert.Equal(start.y, fly.position.y, 1);
-			Input.keysHeld.Add(KeyCode.LeftShift);
+			game.Run("press LeftShift", "axis Vertical 1 1", "release LeftShift");
+			Assert.Equal(start.x + 40f, fly.position.x, 1);
+			game.Run("press LeftControl", "axis Vertical 1 1", "release LeftControl");
+			Assert.Equal(start.x + 42.5f, fly.position.x, 1);
 			game.Run("axis Horizontal -1 1");
-			Input.keysHeld.Remove(KeyCode.LeftShift);
-			Assert.Equal(start.z + 30f, fly.position.z, 1);
-			Input.keysHeld.Add(KeyCode.LeftControl);
-			game.Run("axis Horizontal 1 1");
-			Input.keysHeld.Remove(KeyCode.LeftControl);
-			Assert.Equal(start.z + 27.5f, fly.position.z, 1);
+			Assert.Equal(start.z + 10f, fly.position.z, 1);
 			game.Run("key End");
 			Assert.False(Screen.lockCursor);
 		}
