@@ -233,6 +233,7 @@ public class Ball : MonoBehaviour
 	IEnumerator ResetBall()
 	{
 		StopCoroutine("BallPush");		
+		pushBall = false;
 		enemyController.StopFire();
 		
 		StopCoroutine("Fire");
@@ -283,6 +284,7 @@ public class Ball : MonoBehaviour
     public void StartResetBallMagic()
 	{
 		StopCoroutine("BallPush");
+		pushBall = false;
 		
 		audio.Stop();
 		

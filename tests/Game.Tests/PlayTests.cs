@@ -63,6 +63,16 @@ public class PlayTests
 			Assert.Equal(-17f, ball.transform.position.z);
 			Assert.Equal(GameObject.Find("TreeTrunkPaddle").transform.position.x, ball.transform.position.x, 0);
 			Assert.True(ball.collider.enabled);
+
+			// A ball lost while it runs sideways is pushed along z again once it stalls after the return.
+			game.Run("click 480 300", "wait 0.5");
+			ball.rigidbody.velocity = new Vector3(30f, 0f, 0f);
+			game.Run("wait 0.1");
+			ball.transform.position = new Vector3(ball.transform.position.x, ball.transform.position.y, -23f);
+			game.Run("wait 4.5", "click 480 300", "wait 0.5");
+			ball.rigidbody.velocity = new Vector3(30f, 0f, 0f);
+			game.Run("wait 5.5");
+			Assert.True(Mathf.Abs(ball.rigidbody.velocity.z) > 10f);
 		}
 	}
 
