@@ -149,8 +149,13 @@ public class GameController : MonoBehaviour {
 	void Update () {
 		
 		
-		// Q, W, E, R, T and Z call the same methods that game events call, so pressing them
-		// changes real state.
+		// Debug keys, in the editor and development builds only: Q, W, E, R, T and Z call the same
+		// methods that game events call, so pressing them changes real state.
+		if(!Debug.isDebugBuild)
+		{
+			return;
+		}
+		
 		if(Input.GetKeyDown(KeyCode.Q))
 		{
 			LostHeart();

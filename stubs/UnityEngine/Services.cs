@@ -46,6 +46,12 @@ namespace UnityEngine
 		public static bool lockCursor;
 	}
 
+	// The Player runs the scripts as the editor or a development build does.
+	public static class Debug
+	{
+		public static bool isDebugBuild = true;
+	}
+
 	// The hosting page and the browser are not here: what would go to them is printed.
 	public static class Application
 	{

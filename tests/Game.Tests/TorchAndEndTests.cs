@@ -91,6 +91,11 @@ public class TorchAndEndTests
 			Assert.Equal("20", Session.Text("CoinLabel"));
 			game.Run("key E");
 			Assert.Equal(20, settings.GetGold());
+			Debug.isDebugBuild = false;
+			game.Run("key W", "key Q");
+			Debug.isDebugBuild = true;
+			Assert.Equal(20, settings.GetGold());
+			Assert.Equal(2, settings.GetHearts());
 			settings.SetGreenPotion(1);
 			settings.SetBluePotion(1);
 			settings.SetRedPotion(1);
