@@ -91,6 +91,7 @@ public class EnemyController : MonoBehaviour
 
     public void StartFireTrigger(float duration)
     {
+        StopCoroutine("FireTrigger");
         StartCoroutine("FireTrigger", duration);
     }
 

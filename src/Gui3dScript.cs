@@ -162,7 +162,7 @@ public class Gui3dScript : MonoBehaviour
     	gui3dController.inTransition = true;
     	
 		Vector3 screenPoint = guiCamera.WorldToScreenPoint(transform.position);
-		Vector3 worldPoint = guiCamera.ScreenToWorldPoint(new Vector3(screenPoint.x + pixelX * (Screen.width/screenPixelWidth),  screenPoint.y + pixelY, screenPoint.z));
+		Vector3 worldPoint = guiCamera.ScreenToWorldPoint(new Vector3(screenPoint.x + pixelX * (Screen.width/(float)screenPixelWidth),  screenPoint.y + pixelY, screenPoint.z));
 
 		while(true)
 		{

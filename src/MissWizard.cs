@@ -174,8 +174,8 @@ public class MissWizard : MonoBehaviour {
                 if (allEnemys[i].transform.position.z < 28 && hit.distance > 4.0f && moved < 3) {
 
                     // Moves the enemy to the next 4-unit row behind it. For example, z = 13 goes
-                    // to 16 and z = 25 goes to 28. Enemies at z < -4 match no branch and are not
-                    // counted.
+                    // to 16 and z = 25 goes to 28. Enemies at z < -4 match no branch, are not
+                    // counted and take no cyclone.
                     if (allEnemys[i].transform.position.z >= 6f * 4) {
                         allEnemys[i].StartMoveBack(new Vector3 (allEnemys[i].transform.position.x, allEnemys[i].transform.position.y, 7f * 4));
                         moved++;
@@ -200,6 +200,8 @@ public class MissWizard : MonoBehaviour {
                     } else if (allEnemys[i].transform.position.z >= -1f * 4) {
                         allEnemys[i].StartMoveBack(new Vector3 (allEnemys[i].transform.position.x, allEnemys[i].transform.position.y, 0f));
                         moved++;
+                    } else {
+                        continue;
                     }
 
                     // Each moved enemy takes the next free cyclone. The effect is placed at the
