@@ -17,7 +17,7 @@ public class Ball : MonoBehaviour
 	
 	private float ballSpeed = 30f;
 	private int ballDamage = 1;
-	private float fireDurarion = 10f;
+	private float fireDuration = 10f;
 
 	private GameObject paddle;
 	private GameObject ballWood;
@@ -144,7 +144,7 @@ public class Ball : MonoBehaviour
 			audio.Play();
 		}
 		
-		enemyController.StartFireTrigger(fireDurarion);
+		enemyController.StartFireTrigger(fireDuration);
 		
 		ballFireSystem.Play();
 		
@@ -153,7 +153,7 @@ public class Ball : MonoBehaviour
 		oldBallDamage = ballDamage;
 		ballDamage = 10;
 		
-		yield return new WaitForSeconds(fireDurarion);
+		yield return new WaitForSeconds(fireDuration);
 		
 		ballDamage = oldBallDamage;
 		onFire = false;

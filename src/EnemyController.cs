@@ -31,29 +31,29 @@ public class EnemyController : MonoBehaviour
                 // Cell index maps to a 15-column grid: column = count % 15 gives x from -35 to 35
                 // in steps of 5, row = count / 15 gives z = 32 minus 4 per row. Example: count 17
                 // gives column 2, row 1, so x = -25, z = 28.
-                GameObject start = (GameObject)(Instantiate(enemysPool[0], new Vector3(((count % 15) * 5) - 35, -0.75f, (32 - ((count / 15) * 4))), Quaternion.Euler(new Vector3(0, 180, 0))));
-                start.transform.parent = enemyContainer.transform;
+                GameObject enemy = (GameObject)(Instantiate(enemysPool[0], new Vector3(((count % 15) * 5) - 35, -0.75f, (32 - ((count / 15) * 4))), Quaternion.Euler(new Vector3(0, 180, 0))));
+                enemy.transform.parent = enemyContainer.transform;
             }
             else if (c.ToString() == "1")
             {
-                GameObject start = (GameObject)(Instantiate(enemysPool[0], new Vector3(((count % 15) * 5) - 35, -0.75f, (32 - ((count / 15) * 4))), Quaternion.Euler(new Vector3(0, 180, 0))));
-                start.transform.parent = enemyContainer.transform;
-                start.GetComponent<Goblin>().SetUpTorch();
+                GameObject enemy = (GameObject)(Instantiate(enemysPool[0], new Vector3(((count % 15) * 5) - 35, -0.75f, (32 - ((count / 15) * 4))), Quaternion.Euler(new Vector3(0, 180, 0))));
+                enemy.transform.parent = enemyContainer.transform;
+                enemy.GetComponent<Goblin>().SetUpTorch();
             }
             else if (c.ToString() == "2")
             {
-                GameObject start = (GameObject)(Instantiate(enemysPool[1], new Vector3(((count % 15) * 5) - 35, -0.75f, (32 - ((count / 15) * 4))), Quaternion.Euler(new Vector3(0, 180, 0))));
-                start.transform.parent = enemyContainer.transform;
+                GameObject enemy = (GameObject)(Instantiate(enemysPool[1], new Vector3(((count % 15) * 5) - 35, -0.75f, (32 - ((count / 15) * 4))), Quaternion.Euler(new Vector3(0, 180, 0))));
+                enemy.transform.parent = enemyContainer.transform;
             }
             else if (c.ToString() == "3")
             {
-                GameObject start = (GameObject)(Instantiate(enemysPool[2], new Vector3(((count % 15) * 5) - 35, -0.75f, (32 - ((count / 15) * 4))), Quaternion.Euler(new Vector3(0, 180, 0))));
-                start.transform.parent = enemyContainer.transform;
+                GameObject enemy = (GameObject)(Instantiate(enemysPool[2], new Vector3(((count % 15) * 5) - 35, -0.75f, (32 - ((count / 15) * 4))), Quaternion.Euler(new Vector3(0, 180, 0))));
+                enemy.transform.parent = enemyContainer.transform;
             }
             else if (c.ToString() == "4")
             {
-                GameObject start = (GameObject)(Instantiate(enemysPool[3], new Vector3(((count % 15) * 5) - 35, -0.75f, (32 - ((count / 15) * 4))), Quaternion.Euler(new Vector3(0, 180, 0))));
-                start.transform.parent = enemyContainer.transform;
+                GameObject enemy = (GameObject)(Instantiate(enemysPool[3], new Vector3(((count % 15) * 5) - 35, -0.75f, (32 - ((count / 15) * 4))), Quaternion.Euler(new Vector3(0, 180, 0))));
+                enemy.transform.parent = enemyContainer.transform;
             }
         }
 

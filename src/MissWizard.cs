@@ -6,7 +6,7 @@ using System.Collections.Generic;
 public class MissWizard : MonoBehaviour {
     public AudioClip[] soundlist;
 
-    private GlobalSettings globalsSettings;
+    private GlobalSettings globalSettings;
 
     private Animator anim;
 
@@ -32,7 +32,7 @@ public class MissWizard : MonoBehaviour {
     private Ball ball;
 
     void Start () {
-        globalsSettings = GameObject.Find("System").GetComponent<GlobalSettings>();
+        globalSettings = GameObject.Find("System").GetComponent<GlobalSettings>();
 
         anim = transform.GetComponent<Animator>();
 
@@ -87,7 +87,7 @@ public class MissWizard : MonoBehaviour {
         anim.SetBool("Spell", true);
         StartCoroutine(GreenPotionMagic());
 
-        if (globalsSettings.GetSoundOn()) {
+        if (globalSettings.GetSoundOn()) {
             audio.PlayOneShot(soundlist[0]);
         }
     }
@@ -100,7 +100,7 @@ public class MissWizard : MonoBehaviour {
         spellSys.startColor = new Color (0.25f, 1.0f, 0.25f);
         spellSys.Play();
 
-        if (globalsSettings.GetSoundOn()) {
+        if (globalSettings.GetSoundOn()) {
             audio.PlayOneShot(soundlist[1]);
         }
 
@@ -123,7 +123,7 @@ public class MissWizard : MonoBehaviour {
 
         StartCoroutine(BluePotionMagic());
 
-        if (globalsSettings.GetSoundOn()) {
+        if (globalSettings.GetSoundOn()) {
             audio.PlayOneShot(soundlist[0]);
         }
 
@@ -137,7 +137,7 @@ public class MissWizard : MonoBehaviour {
         spellSys.startColor = new Color (0.25f, 0.25f, 1.0f);
         spellSys.Play();
 
-        if (globalsSettings.GetSoundOn()) {
+        if (globalSettings.GetSoundOn()) {
             audio.PlayOneShot(soundlist[1]);
         }
 
@@ -251,7 +251,7 @@ public class MissWizard : MonoBehaviour {
 
         StartCoroutine(RedPotionMagic());
 
-        if (globalsSettings.GetSoundOn()) {
+        if (globalSettings.GetSoundOn()) {
             audio.PlayOneShot(soundlist[0]);
         }
     }
@@ -264,21 +264,21 @@ public class MissWizard : MonoBehaviour {
         spellSys.startColor = new Color (1.0f, 0.25f, 0.25f);
         spellSys.Play();
 
-        if (globalsSettings.GetSoundOn()) {
+        if (globalSettings.GetSoundOn()) {
             audio.PlayOneShot(soundlist[1]);
         }
 
-        if (globalsSettings.GetSoundOn()) {
+        if (globalSettings.GetSoundOn()) {
             // The int overload of Random.Range excludes the max, so this picks soundlist[2] or
             // soundlist[3].
             audio.PlayOneShot(soundlist[Random.Range(2, 4)]);
         }
         yield return new WaitForSeconds(0.1f);
-        if (globalsSettings.GetSoundOn()) {
+        if (globalSettings.GetSoundOn()) {
             audio.PlayOneShot(soundlist[Random.Range(2, 4)]);
         }
         yield return new WaitForSeconds(0.1f);
-        if (globalsSettings.GetSoundOn()) {
+        if (globalSettings.GetSoundOn()) {
             audio.PlayOneShot(soundlist[Random.Range(2, 4)]);
         }
 

@@ -5,13 +5,13 @@ using System.Collections;
 public class Potion : MonoBehaviour {
     public AudioClip pickUpSound;
     private GlobalSettings globalSettings;
-    private GameController gameControler;
+    private GameController gameController;
 
     private ParticleSystem potionEfx;
 
 	void Awake () {
         globalSettings = GameObject.Find("System").GetComponent<GlobalSettings>();
-   	    gameControler = GameObject.Find("Game").GetComponent<GameController>();
+   	    gameController = GameObject.Find("Game").GetComponent<GameController>();
 
         potionEfx = transform.GetComponent<ParticleSystem>();
         // The burst plays once on pickup, tinted by the potion's object name.
@@ -43,15 +43,15 @@ public class Potion : MonoBehaviour {
 
             if (transform.name == "GreenPotion") {
                 globalSettings.SetGreenPotion(globalSettings.GetGreenPotion() + 1);
-                gameControler.SetGreenPotion();
+                gameController.SetGreenPotion();
             } 
             else if (transform.name == "BluePotion") {
                 globalSettings.SetBluePotion(globalSettings.GetBluePotion() + 1);
-                gameControler.SetBluePotion();
+                gameController.SetBluePotion();
             }
             else if (transform.name == "RedPotion") {
                 globalSettings.SetRedPotion(globalSettings.GetRedPotion() + 1);
-                gameControler.SetRedPotion();
+                gameController.SetRedPotion();
             }
             potionEfx.Play();
             if (globalSettings.GetSoundOn()) {
