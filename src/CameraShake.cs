@@ -39,7 +39,7 @@ public class CameraShake : MonoBehaviour
 				yield return true;
 			}
 			
-			wantedRotation = Quaternion.Euler(new Vector3(rotX, rotY + -1.5f, rotZ - 4f));
+			wantedRotation = Quaternion.Euler(new Vector3(rotX, rotY - 1.5f, rotZ - 4f));
 
 			while(true)
 			{

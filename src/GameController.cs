@@ -81,16 +81,14 @@ public class GameController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		//set up Hearts
-		int hearts;
-		hearts = 3;
+		int hearts = 3;
 		
 		// Hearts are reset to 3 for each level, whatever was stored before.
 		globalSettings.SetHearts(hearts);
 		heartGuiLabel.SetText(hearts.ToString());
 		
 		//set up gold
-		int gold;
-		gold = globalSettings.GetGold();
+		int gold = globalSettings.GetGold();
 		
 		goldGuiLabel.SetText(gold.ToString());
 		

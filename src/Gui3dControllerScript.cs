@@ -812,7 +812,7 @@ public class Gui3dControllerScript : MonoBehaviour {
 				}
 			}
 			// Scale is tier * 1.5 + 12, so tier 1 gives 13.5 and tier 2 gives 15.
-			paddle.SetPaddleScale((float)(globalSettings.GetPaddleUpgrade() * 1.5f + 12.0f));
+			paddle.SetPaddleScale(globalSettings.GetPaddleUpgrade() * 1.5f + 12.0f);
 			if(globalSettings.GetSoundOn()) {
 				audio.PlayOneShot(soundlist[0]);
 			}
@@ -843,7 +843,7 @@ public class Gui3dControllerScript : MonoBehaviour {
 					label.SetText(globalSettings.GetGold().ToString());
 				}
 			}
-			paddle.SetPaddleScale((float)(globalSettings.GetPaddleUpgrade() * 1.5f + 12.0f));
+			paddle.SetPaddleScale(globalSettings.GetPaddleUpgrade() * 1.5f + 12.0f);
 			if(globalSettings.GetSoundOn()) {
 				audio.PlayOneShot(soundlist[0]);
 			}

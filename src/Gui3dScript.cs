@@ -130,11 +130,11 @@ public class Gui3dScript : MonoBehaviour
 
         if(pixelWidth > pixelHeight)
         {
-        	textObject.transform.localScale = new Vector3(1, (float)pixelWidth/(float)pixelHeight, 1);
+        	textObject.transform.localScale = new Vector3(1, pixelWidth/(float)pixelHeight, 1);
         }
         else if(pixelHeight > pixelWidth)
         {
-        	textObject.transform.localScale = new Vector3((float)pixelHeight/(float)pixelWidth, 1, 1);
+        	textObject.transform.localScale = new Vector3(pixelHeight/(float)pixelWidth, 1, 1);
         }
 
         textObject.layer = 9;

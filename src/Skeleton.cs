@@ -136,10 +136,10 @@ public class Skeleton : Enemy {
         animator.SetBool ("Party", true);
         float t = 3.0f;
         while (t > 0) {
-            // 0.33333334 is 1/3, so the cutoff goes from 0 to 1 over the 3-second fade.
-            enemyRenderer.material.SetFloat("_Cutoff", 1.0f - (0.33333334f) * t);
-            enemyRenderer.materials[1].SetFloat("_Cutoff", 1.0f - (0.33333334f) * t);
-            weaponRenderer.material.SetFloat("_Cutoff", 1.0f - (0.33333334f) * t);
+            // The cutoff goes from 0 to 1 over the 3-second fade.
+            enemyRenderer.material.SetFloat("_Cutoff", 1.0f - (1f / 3f) * t);
+            enemyRenderer.materials[1].SetFloat("_Cutoff", 1.0f - (1f / 3f) * t);
+            weaponRenderer.material.SetFloat("_Cutoff", 1.0f - (1f / 3f) * t);
             yield return true;
             t -= Time.deltaTime;
         }
